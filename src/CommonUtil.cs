@@ -132,8 +132,7 @@ namespace ClassLibrary1
         /// <returns></returns>
         public static bool IsEnumerableEmpty(IEnumerable pIE)
         {
-            // Only null counts as empty here; a non-null sequence with no items returns false.
-            if (pIE == null)
+            if (pIE == null || !pIE.GetEnumerator().MoveNext())
                 return true;
             return false;
         }
