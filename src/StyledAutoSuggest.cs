@@ -94,7 +94,7 @@ namespace ClassLibrary1
         {
             get
             {
-                // Returns "" when unset; nothing in this control renders it.
+                // Returns "" when unset; when set, it is rendered as the text box's label.
                 return ViewState["LabelTitle"] == null ? "" : ViewState["LabelTitle"].ToString();
             }
             set
@@ -367,6 +367,8 @@ namespace ClassLibrary1
             // The "_hidd" suffix must stay in sync with the search in SelectedValue.
             hiddenValue.ID = this.ClientID + "_hidd";
 
+            if (LabelTitle != "")
+                container.Controls.Add(new Label { Text = LabelTitle, AssociatedControlID = txtAutoSuggest.ID });
             container.Controls.Add(txtAutoSuggest);
             container.Controls.Add(hiddenValue);
 
