@@ -2,7 +2,6 @@ using System;
 using System.Collections.Specialized;
 using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text.RegularExpressions;
@@ -44,21 +43,21 @@ public class StyledAutoSuggestTests
             Assert.Contains("new bsn.AutoSuggest('Fruit_Fruit_txt', options)", page);
             Assert.Contains("script:\"Suggest.ashx/Find?\"", page);
 
-            Action<string, string> served = (pattern, contentType) =>
+            Func<string, string, string> served = (pattern, contentType) =>
             {
                 MatchCollection urls = Regex.Matches(page, pattern);
                 Assert.NotEmpty(urls);
+                string body = null;
                 foreach (Match url in urls)
                 {
-                    web.DownloadData(WebUtility.HtmlDecode(url.Groups[1].Value));
+                    body = web.DownloadString(WebUtility.HtmlDecode(url.Groups[1].Value));
                     Assert.Equal(contentType, web.ResponseHeaders["Content-Type"]);
                 }
+                return body;
             };
             served("url\\('(/WebResource.axd[^']+)'\\)", "image/gif");
             served("<link href=\"(/WebResource.axd[^\"]+)\"", "text/css");
-            served("src=\"(/WebResource.axd[^\"]+)\" alt=\"bsn", "text/javascript");
-            string script = Regex.Match(page, "src=\"(/WebResource.axd[^\"]+)\" alt=\"bsn").Groups[1].Value;
-            Assert.Contains("bsn.AutoSuggest = function", web.DownloadString(WebUtility.HtmlDecode(script)));
+            Assert.Contains("bsn.AutoSuggest = function", served("src=\"(/WebResource.axd[^\"]+)\" alt=\"bsn", "text/javascript"));
 
             string suggestions = web.DownloadString("Suggest.ashx/Find?input=pa");
             Assert.Equal("application/json", web.ResponseHeaders["Content-Type"].Split(';')[0]);
