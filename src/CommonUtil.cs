@@ -146,7 +146,7 @@ namespace ClassLibrary1
         public static DataTable BuildDataTableWithRowCollection(DataTable pTableInit, DataRowCollection pRows)
         {
             //si ilmmn a pas de table en entrée retourner il meme
-            if (IsTableEmpty(pTableInit))
+            if (pTableInit == null)
                 return pTableInit;
 
             // Clone copies the schema and constraints but no rows; the input table is left
@@ -170,7 +170,7 @@ namespace ClassLibrary1
         public static DataTable BuildDataTableWithRowCollection(DataTable pTableInit, DataRow[] pRows)
         {
             //si ilmmn a pas de table en entrée retourner il meme
-            if (IsTableEmpty(pTableInit))
+            if (pTableInit == null)
                 return pTableInit;
 
             // Same contract as the DataRowCollection overload, for a DataRow array such as the

@@ -58,6 +58,9 @@ public class CommonUtilTests
         Assert.Equal(new object[] { 2, 3 }, Column(fromSelect, "Id"));
         Assert.Equal(typeof(int), fromSelect.Columns["Id"].DataType);
         Assert.Equal(3, source.Rows.Count);
+
+        Assert.Equal(new object[] { 1, 2, 3 }, Column(CommonUtil.BuildDataTableWithRowCollection(source.Clone(), source.Rows), "Id"));
+        Assert.Equal(new object[] { 2, 3 }, Column(CommonUtil.BuildDataTableWithRowCollection(source.Clone(), source.Select("Id > 1")), "Id"));
     }
 
     [Fact]
