@@ -244,10 +244,11 @@ namespace ClassLibrary1
             {
                 DataRow vResultRow = vDataTableResult.NewRow();
                 // The value passes through ToString and is converted back to the column type on
-                // assignment, so DBNull becomes "", which fails on non-string columns.
+                // assignment, so DBNull becomes "" in a string column; other columns keep DBNull.
                 string vCell = vDataRow[pColumnName].ToString();
 
-                vResultRow[pColumnName] = vCell;
+                if (!vDataRow.IsNull(pColumnName) || IsStringDataColumn(pTable.Columns[pColumnName].DataType.FullName))
+                    vResultRow[pColumnName] = vCell;
 
                 // Every row is copied, duplicates included, in source order.
                 vDataTableResult.Rows.Add(vResultRow);
@@ -290,7 +291,8 @@ namespace ClassLibrary1
 
                     DataRow vResultRow = vDataTableResult.NewRow();
 
-                    vResultRow[pColumnName] = vCell;
+                    if (!vDataRow.IsNull(pColumnName) || IsStringDataColumn(pTable.Columns[pColumnName].DataType.FullName))
+                        vResultRow[pColumnName] = vCell;
 
                     vDataTableResult.Rows.Add(vResultRow);
                 }

@@ -84,6 +84,10 @@ public class CommonUtilTests
         Assert.Equal(typeof(int), distinct.Columns["Id"].DataType);
         Assert.Empty(CommonUtil.ExtractColumnOfDataTable("Unknown", source).Columns);
         Assert.Empty(CommonUtil.ExtractColumnOfDataTableSansDoublon("Unknown", source).Columns);
+
+        DataTable withNull = Table(1, DBNull.Value);
+        Assert.Equal(new object[] { 1, DBNull.Value }, Column(CommonUtil.ExtractColumnOfDataTable("Id", withNull), "Id"));
+        Assert.Equal(new object[] { 1, DBNull.Value }, Column(CommonUtil.ExtractColumnOfDataTableSansDoublon("Id", withNull), "Id"));
     }
 
     [Fact]
