@@ -384,7 +384,7 @@ namespace ClassLibrary1
                 string oldtext = caract.Key.ToString();
 
                 //si trouvé
-                if (newtext.Equals(pTable.Columns[newtext].ColumnName))
+                if (pTable.Columns[newtext] != null && newtext.Equals(pTable.Columns[newtext].ColumnName))
                 {
                     // The rename is done in place on pTable, which is also the returned object.
                     pTable.Columns[newtext].ColumnName = oldtext;

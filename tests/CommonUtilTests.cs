@@ -112,6 +112,9 @@ public class CommonUtilTests
         Assert.Equal(new[] { "Code", "Label" }, result.Columns.Cast<DataColumn>().Select(c => c.ColumnName).OrderBy(n => n));
         Assert.Equal(7, result.Rows[0]["Code"]);
         Assert.Equal("n7", result.Rows[0]["Label"]);
+
+        DataTable renamed = CommonUtil.getReplaceHeaderTextColumns(Table(7), new Hashtable { { "Code", "Id" }, { "Gone", "Missing" } });
+        Assert.Equal(new[] { "Code" }, renamed.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
     }
 
     [Fact]
