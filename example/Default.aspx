@@ -17,6 +17,8 @@
         <asp:ScriptManager ID="ScriptManager1" runat="server" />
         <cl:StyledAutoSuggest ID="Fruit" runat="server" ServicePath="Suggest.ashx" ServiceMethod="Find"
             LabelTitle="Fruit" TextBoxSize="40" />
+        <cl:StyledAutoSuggest ID="OtherFruit" runat="server" ServicePath="Suggest.ashx" ServiceMethod="Find"
+            LabelTitle="Other fruit" />
         <input type="submit" value="Choose" />
         <p><asp:Label ID="Chosen" runat="server" /></p>
     </form>

@@ -27,11 +27,11 @@ namespace ClassLibrary1
         {
             get
             {
-                // The first posted key that contains both this control's ID and "_hidd" wins. If
-                // one control's ID is contained in another's, the wrong value can be returned.
+                // The posted key is the hidden field's name: this control's UniqueID, then the
+                // child ID built in CreateChildControls.
                 foreach (string key in this.Page.Request.Form.Keys)
                 {
-                    if (key.Contains(this.ID) && key.Contains("_hidd"))
+                    if (key == this.UniqueID + this.IdSeparator + this.ClientID + "_hidd")
                     {
                         return this.Page.Request.Form[key];
                     }
@@ -345,7 +345,7 @@ namespace ClassLibrary1
 
         /// <summary>
         /// Child IDs are built from this.ClientID, so the rendered IDs contain the naming-container
-        /// prefix twice; SelectedValue matches keys with Contains for that reason.
+        /// prefix twice; SelectedValue builds the hidden field's posted name the same way.
         /// </summary>
         protected override void CreateChildControls()
         {

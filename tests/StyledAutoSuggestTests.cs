@@ -65,7 +65,9 @@ public class StyledAutoSuggestTests
             Assert.Contains("\"value\":\"Passion fruit\"", suggestions);
             Assert.DoesNotContain("Peach", suggestions);
 
-            NameValueCollection form = new NameValueCollection { { hidden, "5" } };
+            // The other control, whose ID holds "Fruit", posts its id first.
+            string other = Regex.Match(page, "<input name=\"(OtherFruit[^\"]*_hidd)\"").Groups[1].Value;
+            NameValueCollection form = new NameValueCollection { { other, "3" }, { hidden, "5" } };
             foreach (Match field in Regex.Matches(page, "name=\"(__\\w+)\" id=\"\\w+\" value=\"([^\"]*)\""))
                 form.Add(field.Groups[1].Value, field.Groups[2].Value);
             string answer = web.Encoding.GetString(web.UploadValues("Default.aspx", form));
