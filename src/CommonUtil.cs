@@ -243,12 +243,12 @@ namespace ClassLibrary1
             foreach (DataRow vDataRow in pTable.Rows)
             {
                 DataRow vResultRow = vDataTableResult.NewRow();
-                // The value passes through ToString and is converted back to the column type on
-                // assignment, so DBNull becomes "" in a string column; other columns keep DBNull.
+                // A value is copied as it is; DBNull becomes "" in a string column, other columns
+                // keep DBNull.
                 string vCell = vDataRow[pColumnName].ToString();
 
                 if (!vDataRow.IsNull(pColumnName) || IsStringDataColumn(pTable.Columns[pColumnName].DataType.FullName))
-                    vResultRow[pColumnName] = vCell;
+                    vResultRow[pColumnName] = vDataRow.IsNull(pColumnName) ? (object)vCell : vDataRow[pColumnName];
 
                 // Every row is copied, duplicates included, in source order.
                 vDataTableResult.Rows.Add(vResultRow);
@@ -292,7 +292,7 @@ namespace ClassLibrary1
                     DataRow vResultRow = vDataTableResult.NewRow();
 
                     if (!vDataRow.IsNull(pColumnName) || IsStringDataColumn(pTable.Columns[pColumnName].DataType.FullName))
-                        vResultRow[pColumnName] = vCell;
+                        vResultRow[pColumnName] = vDataRow.IsNull(pColumnName) ? (object)vCell : vDataRow[pColumnName];
 
                     vDataTableResult.Rows.Add(vResultRow);
                 }

@@ -88,6 +88,12 @@ public class CommonUtilTests
         DataTable withNull = Table(1, DBNull.Value);
         Assert.Equal(new object[] { 1, DBNull.Value }, Column(CommonUtil.ExtractColumnOfDataTable("Id", withNull), "Id"));
         Assert.Equal(new object[] { 1, DBNull.Value }, Column(CommonUtil.ExtractColumnOfDataTableSansDoublon("Id", withNull), "Id"));
+
+        DataTable dates = new DataTable();
+        dates.Columns.Add("At", typeof(DateTime));
+        dates.Rows.Add(new DateTime(2020, 3, 4, 10, 30, 0, 250));
+        Assert.Equal(Column(dates, "At"), Column(CommonUtil.ExtractColumnOfDataTable("At", dates), "At"));
+        Assert.Equal(Column(dates, "At"), Column(CommonUtil.ExtractColumnOfDataTableSansDoublon("At", dates), "At"));
     }
 
     [Fact]
