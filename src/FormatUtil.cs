@@ -58,9 +58,10 @@ namespace ClassLibrary1
 
         public static DateTime getDate(object o)
         {
-            // Converting through ToString loses milliseconds and depends on the current culture.
+            // A DateTime is returned as it is; other values are parsed from their string form in
+            // the current culture.
             if (!(o == DBNull.Value || o == null))
-                return Convert.ToDateTime(o.ToString());
+                return o is DateTime ? (DateTime)o : Convert.ToDateTime(o.ToString());
             else
                 return DateTime.MinValue;
         }

@@ -70,7 +70,7 @@ public class FormatUtilTests
     {
         DateTime date = new DateTime(2020, 3, 4, 10, 30, 0);
 
-        Assert.Equal(date, FormatUtil.getDate(date));
+        Assert.Equal(date.AddMilliseconds(250), FormatUtil.getDate(date.AddMilliseconds(250)));
         Assert.Equal(date, FormatUtil.getDate("2020-03-04 10:30"));
         Assert.Equal(DateTime.MinValue, FormatUtil.getDate(DBNull.Value));
 
