@@ -243,12 +243,11 @@ namespace ClassLibrary1
             foreach (DataRow vDataRow in pTable.Rows)
             {
                 DataRow vResultRow = vDataTableResult.NewRow();
-                // A value is copied as it is; DBNull becomes "" in a string column, other columns
-                // keep DBNull.
+                // A string column gets the text, so DBNull becomes ""; other columns get the value as
+                // it is, DBNull included.
                 string vCell = vDataRow[pColumnName].ToString();
 
-                if (!vDataRow.IsNull(pColumnName) || IsStringDataColumn(pTable.Columns[pColumnName].DataType.FullName))
-                    vResultRow[pColumnName] = vDataRow.IsNull(pColumnName) ? (object)vCell : vDataRow[pColumnName];
+                vResultRow[pColumnName] = IsStringDataColumn(pTable.Columns[pColumnName].DataType.FullName) ? (object)vCell : vDataRow[pColumnName];
 
                 // Every row is copied, duplicates included, in source order.
                 vDataTableResult.Rows.Add(vResultRow);
@@ -291,8 +290,7 @@ namespace ClassLibrary1
 
                     DataRow vResultRow = vDataTableResult.NewRow();
 
-                    if (!vDataRow.IsNull(pColumnName) || IsStringDataColumn(pTable.Columns[pColumnName].DataType.FullName))
-                        vResultRow[pColumnName] = vDataRow.IsNull(pColumnName) ? (object)vCell : vDataRow[pColumnName];
+                    vResultRow[pColumnName] = IsStringDataColumn(pTable.Columns[pColumnName].DataType.FullName) ? (object)vCell : vDataRow[pColumnName];
 
                     vDataTableResult.Rows.Add(vResultRow);
                 }
