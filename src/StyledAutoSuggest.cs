@@ -29,16 +29,8 @@ namespace ClassLibrary1
             {
                 // The posted key is the hidden field's name: this control's UniqueID, then the
                 // child ID built in CreateChildControls.
-                foreach (string key in this.Page.Request.Form.Keys)
-                {
-                    if (key == this.UniqueID + this.IdSeparator + this.ClientID + "_hidd")
-                    {
-                        return this.Page.Request.Form[key];
-                    }
-                }
-
                 // Returns "" when nothing was posted, for example on the first GET.
-                return "";
+                return this.Page.Request.Form[this.UniqueID + this.IdSeparator + this.ClientID + "_hidd"] ?? "";
             }
         }
 
