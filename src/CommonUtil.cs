@@ -239,6 +239,7 @@ namespace ClassLibrary1
                 return new DataTable();
 
             vDataTableResult.Columns.Add(new DataColumn(pColumnName, pTable.Columns[pColumnName].DataType));
+            bool vIsString = IsStringDataColumn(pTable.Columns[pColumnName].DataType.FullName);
 
             foreach (DataRow vDataRow in pTable.Rows)
             {
@@ -247,7 +248,7 @@ namespace ClassLibrary1
                 // it is, DBNull included.
                 string vCell = vDataRow[pColumnName].ToString();
 
-                vResultRow[pColumnName] = IsStringDataColumn(pTable.Columns[pColumnName].DataType.FullName) ? (object)vCell : vDataRow[pColumnName];
+                vResultRow[pColumnName] = vIsString ? (object)vCell : vDataRow[pColumnName];
 
                 // Every row is copied, duplicates included, in source order.
                 vDataTableResult.Rows.Add(vResultRow);
@@ -273,6 +274,7 @@ namespace ClassLibrary1
                 return new DataTable();
 
             vDataTableResult.Columns.Add(new DataColumn(pColumnName, pTable.Columns[pColumnName].DataType));
+            bool vIsString = IsStringDataColumn(pTable.Columns[pColumnName].DataType.FullName);
 
             // Distinct values are detected on their string form, so two values with the same text
             // count once.
@@ -290,7 +292,7 @@ namespace ClassLibrary1
 
                     DataRow vResultRow = vDataTableResult.NewRow();
 
-                    vResultRow[pColumnName] = IsStringDataColumn(pTable.Columns[pColumnName].DataType.FullName) ? (object)vCell : vDataRow[pColumnName];
+                    vResultRow[pColumnName] = vIsString ? (object)vCell : vDataRow[pColumnName];
 
                     vDataTableResult.Rows.Add(vResultRow);
                 }
