@@ -27,10 +27,18 @@ namespace ClassLibrary1
         {
             get
             {
-                // The posted key is the hidden field's name: this control's UniqueID, then the
-                // child ID built in CreateChildControls.
+                // Looks for the posted key that is this control's hidden field's name: its
+                // UniqueID, then the child ID built in CreateChildControls.
+                foreach (string key in this.Page.Request.Form.Keys)
+                {
+                    if (key == this.UniqueID + this.IdSeparator + this.ClientID + "_hidd")
+                    {
+                        return this.Page.Request.Form[key];
+                    }
+                }
+
                 // Returns "" when nothing was posted, for example on the first GET.
-                return this.Page.Request.Form[this.UniqueID + this.IdSeparator + this.ClientID + "_hidd"] ?? "";
+                return "";
             }
         }
 
