@@ -29,9 +29,10 @@ namespace ClassLibrary1
             {
                 // Looks for the posted key that is this control's hidden field's name: its
                 // UniqueID, then the child ID built in CreateChildControls.
+                string hiddenName = this.UniqueID + this.IdSeparator + this.ClientID + "_hidd";
                 foreach (string key in this.Page.Request.Form.Keys)
                 {
-                    if (key == this.UniqueID + this.IdSeparator + this.ClientID + "_hidd")
+                    if (key == hiddenName)
                     {
                         return this.Page.Request.Form[key];
                     }
