@@ -47,62 +47,59 @@ namespace ClassLibrary1
                 return dtResult;
 
             //Chercher les postes pas affectés
-            bool vDifferent = false;
+            bool vFound = false;
             // First pass keeps the rows of dt1 whose key appears nowhere in dt2. The scan is
             // nested, so the cost is rows(dt1) times rows(dt2).
             foreach (DataRow vDataRowSource in dt1.Rows)
             {
-                // vDifferent is true when a match is found, despite its name; it must be reset for
-                // each source row.
-                vDifferent = false;
+                // vFound must be reset for each source row.
+                vFound = false;
                 // Keys are compared as strings through getString, so DBNull and null both become
                 // "" and match each other.
-                string vSPSourece = FormatUtil.getString(vDataRowSource[pPrimaryKey]);
+                string vSPSource = FormatUtil.getString(vDataRowSource[pPrimaryKey]);
                 foreach (DataRow vDataRowDest in dt2.Rows)
                 {
                     string vSPDestination = FormatUtil.getString(vDataRowDest[pPrimaryKey]);
 
                     // Comparison is ordinal and case-sensitive: "A1" and "a1" count as different
                     // keys.
-                    if (vSPSourece.Equals(vSPDestination))
+                    if (vSPSource.Equals(vSPDestination))
                     {
-                        vDifferent = true;
+                        vFound = true;
                         break;
                     }
                 }
 
                 // No match in dt2, so the row is unique to dt1; ImportRow copies values and row
                 // state into dtResult.
-                if (!vDifferent)
+                if (!vFound)
                 {
                     dtResult.ImportRow(vDataRowSource);
-                    vDifferent = false;
                 }
             }
 
             //Chercher les postes pas utilisés
-            vDifferent = false;
             // Second pass is the mirror image and adds rows unique to dt2. Result is the symmetric
             // difference, e.g. keys {1,2,3} and {2,3,4} give rows 1 then 4.
             foreach (DataRow vDataRowDest in dt2.Rows)
             {
-                vDifferent = false;
+                vFound = false;
                 string vSPDestination = FormatUtil.getString(vDataRowDest[pPrimaryKey]);
                 foreach (DataRow vDataRowSource in dt1.Rows)
                 {
-                    string vSPSourece = FormatUtil.getString(vDataRowSource[pPrimaryKey]);
+                    string vSPSource = FormatUtil.getString(vDataRowSource[pPrimaryKey]);
 
-                    if (vSPDestination.Equals(vSPSourece))
+                    if (vSPDestination.Equals(vSPSource))
                     {
 
-                        vDifferent = true;
+                        vFound = true;
                         break;
                     }
                 }
 
                 // A key that repeats inside one table still produces one row per occurrence when
                 // it has no partner.
-                if (!vDifferent)
+                if (!vFound)
                 {
                     dtResult.ImportRow(vDataRowDest);
                 }
