@@ -377,14 +377,14 @@ namespace ClassLibrary1
             {
                 // The hashtable is keyed by the final name and holds the current name as its
                 // value; each current column is renamed to its key.
-                string newtext = caract.Value.ToString();
-                string oldtext = caract.Key.ToString();
+                string currentName = caract.Value.ToString();
+                string newName = caract.Key.ToString();
 
                 //si trouvé
-                if (pTable.Columns[newtext] != null && newtext.Equals(pTable.Columns[newtext].ColumnName))
+                if (pTable.Columns[currentName] != null && currentName.Equals(pTable.Columns[currentName].ColumnName))
                 {
                     // The rename is done in place on pTable, which is also the returned object.
-                    pTable.Columns[newtext].ColumnName = oldtext;
+                    pTable.Columns[currentName].ColumnName = newName;
                 }
             }
 
@@ -393,25 +393,25 @@ namespace ClassLibrary1
             ArrayList colNonRetenu = new ArrayList();
 
             //Faire un tableau des colonnes pas charger les colonnes pas charger
-            foreach (DataColumn dt in pTable.Columns)
+            foreach (DataColumn column in pTable.Columns)
             {
                 // Names are matched exactly and case-sensitively.
-                string oldvalue = dt.ColumnName;
-                bool notchecked = true;
+                string columnName = column.ColumnName;
+                bool notMapped = true;
 
                 //boucle pour y voir 
                 foreach (DictionaryEntry caract in pOldNamesNewNames)
                 {
-                    string oldtext = caract.Key.ToString();
+                    string newName = caract.Key.ToString();
 
-                    if (oldvalue.Equals(oldtext))
+                    if (columnName.Equals(newName))
                     {
-                        notchecked = false;
+                        notMapped = false;
                     }
                 }
 
-                if (notchecked)
-                    colNonRetenu.Add(oldvalue);
+                if (notMapped)
+                    colNonRetenu.Add(columnName);
             }
 
             //Supprimer les colonnes pas retenues
