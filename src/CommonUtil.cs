@@ -245,7 +245,7 @@ namespace ClassLibrary1
                 // it is, DBNull included.
                 string vCell = vDataRow[pColumnName].ToString();
 
-                vResultRow[pColumnName] = vIsString ? (object)vCell : vDataRow[pColumnName];
+                vResultRow[pColumnName] = vIsString ? vCell : vDataRow[pColumnName];
 
                 // Every row is copied, duplicates included, in source order.
                 vDataTableResult.Rows.Add(vResultRow);
@@ -289,7 +289,7 @@ namespace ClassLibrary1
 
                     DataRow vResultRow = vDataTableResult.NewRow();
 
-                    vResultRow[pColumnName] = vIsString ? (object)vCell : vDataRow[pColumnName];
+                    vResultRow[pColumnName] = vIsString ? vCell : vDataRow[pColumnName];
 
                     vDataTableResult.Rows.Add(vResultRow);
                 }
@@ -359,9 +359,7 @@ namespace ClassLibrary1
         public static DataTable getSortedDataTableByIndex(DataTable pTable, int pColumnIndex, string pSortOrder)
         {
             // pSortOrder is appended raw, so it must be "ASC", "DESC" or "".
-            DataColumn vDataColumn = pTable.Columns[pColumnIndex];
-            return getSortedDataTableByName(pTable, vDataColumn.ColumnName, pSortOrder);
-
+            return getSortedDataTableByName(pTable, pTable.Columns[pColumnIndex].ColumnName, pSortOrder);
         }
 
         /// <summary>
@@ -449,10 +447,9 @@ namespace ClassLibrary1
             //Passer sur toutes les lignes 
             for (int i = 0; i < vDataRows.Length; i++)
             {
-                DataRow row = vDataRows[i];
                 // ItemArray copies the values in column order, so the result is a detached,
                 // reordered copy.
-                retour.Rows.Add(row.ItemArray);
+                retour.Rows.Add(vDataRows[i].ItemArray);
             }
 
             return retour;

@@ -24,13 +24,11 @@ namespace ClassLibrary1
         {
             if (!(o == DBNull.Value || o == null))
             {
-                string buff = o.ToString();
-
                 try
                 {
                     // Parses with the current culture, so a string like "03/04/2020" is valid or
                     // not, and read differently, depending on the server locale.
-                    DateTime.Parse(buff);
+                    DateTime.Parse(o.ToString());
                     return false;
                 }
                 catch
