@@ -313,7 +313,7 @@ namespace ClassLibrary1
                 }
 
                 // Building our javascript
-                StringBuilder suggestJava = new StringBuilder();
+                StringBuilder suggestScript = new StringBuilder();
                 // The service URL is ServicePath + "/" + ServiceMethod + "?", and the script adds
                 // the input=... query. For example "Svc.asmx" and "Find" give
                 // "Svc.asmx/Find?input=...".
@@ -321,7 +321,7 @@ namespace ClassLibrary1
 
                 // The script expects JSON results whose items have an id; the callback copies the
                 // picked item's id into the hidden field, which SelectedValue reads on postback.
-                suggestJava.Append(" var options = { " +
+                suggestScript.Append(" var options = { " +
                     "script:\"" + serviceToCall
                     + "\", " +
                     "varname:\"input\"," +
@@ -332,10 +332,10 @@ namespace ClassLibrary1
 
                 // Values are concatenated into the script without escaping, so a quote in a
                 // ClientID or path breaks the script.
-                suggestJava.Append(" var as_json = new bsn.AutoSuggest('" + txtAutoSuggest.ClientID + "', options); ");
+                suggestScript.Append(" var as_json = new bsn.AutoSuggest('" + txtAutoSuggest.ClientID + "', options); ");
 
                 // add the script tag
-                LiteralControl lc = new LiteralControl("<script langugage='javascript'>" + suggestJava + "</script>");
+                LiteralControl lc = new LiteralControl("<script langugage='javascript'>" + suggestScript + "</script>");
 
                 // Added during PreRender, so the script renders after the container; the inputs
                 // exist when it runs.
